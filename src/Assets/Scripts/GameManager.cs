@@ -408,7 +408,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager> {
   		
         Debug.Log ("GameManager : Splash End");
   		
-        ScenarioMessage("ChapterStart");
+        ChapterStart();
         nextLevel (); /// レベルを上げておく
       } else {
         /// チュートリアル未了or終了済ならば
