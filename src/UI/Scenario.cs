@@ -265,6 +265,7 @@ public class Scenario : MonoBehaviour {
 				{
 					SingletonMonoBehaviourFast<GameManager>.Instance.LoadingStart(EndingEnd);
 				}else{
+					mainStory = true;
 					EndingStart();
 				}
 				break;
