@@ -145,11 +145,6 @@ public class RunnerTests
     Assert.Equal(1, Kayac.Lobi.SDK.LobiRankingAPIBridge.scores["hardclearcount"]);
   }
 
-  static void Talks(Game g, int count)
-  {
-    for (int i = 0; i < count; i++) { g.Tap("Scenario/Chapter"); g.Wait(3.5f); }
-  }
-
   [Fact]
   public void J11_LevelUpChangesCostumeOpensTheChapterAndAsksForAReview()
   {
@@ -167,7 +162,7 @@ public class RunnerTests
     g.Tap("Dialog/closeBtn");
     g.Wait(1.5f);
     Assert.True(g.Logged("LoadScenario : Scenario2"));
-    Talks(g, 3);
+    g.Talks(3);
     Assert.False(g.Active("Scenario"));
     Assert.False(g.Active("Home/blackBg2"));
     Assert.Equal(1, g.gm.getItem(1));
@@ -188,7 +183,7 @@ public class RunnerTests
     g.Wait(4f);
     Assert.Equal(11, g.gm.getLevel());
     Assert.True(g.Logged("LoadScenario : Scenario11"));
-    Talks(g, 2);
+    g.Talks(2);
     Assert.Equal("ending", g.BGM.clip.name);
     Assert.Equal("ed_1", g.Sprite("Scenario/OpEd/picture"));
     for (int i = 0; i < 3; i++) g.Tap("Scenario/OpEd");
