@@ -37,31 +37,46 @@ public class StartTests
   [Fact]
   public void J21_SavedOnQuitAndRestored()
   {
-    using var g = new Game().Returning(("PrefsCoin", 100), ("PrefsLevel", 3), ("PrefsChara", 2), ("PrefsUseDeco3", 1), ("PrefsMyDeco3_1", 1));
-    g.Start();
-    g.gm.addMyCoin(25);
-    g.Wait(1f);
+    using var g = new Game().Returning(("PrefsEnemyTime", 1), ("PrefsLevel", 3), ("PrefsUseDeco3", 1), ("PrefsMyDeco3_1", 1)).Start();
+    g.EarnCoins();
+    Assert.Equal(3, g.gm.getMyCoin());
     g.Tap("Home/rightUI/Setting");
-    g.Wait(1f);
     g.Tap("Dialog/frames/dSetting/BGM");
+    g.Tap("Home/rightUI/Book");
+    g.Wait(1.5f);
+    g.Tap("SubUI/Screens/Book/Grid/3");
+    g.Tap("SubUI/Screens/Book/Detail/Change");
     g.Restart();
-    Assert.Equal("125", g.Label("Home/leftUI/CoinCount/myCoin"));
+    Assert.Equal("3", g.Label("Home/leftUI/CoinCount/myCoin"));
     Assert.Equal(3, g.gm.getLevel());
-    Assert.Equal("chara02", g.Sprite("Home/Chara/chara"));
+    Assert.Equal("chara03", g.Sprite("Home/Chara/chara"));
     Assert.Equal("decoration03_1", g.Sprite("Home/homeObj/Decorations/3/Sprite"));
     Assert.True(g.BGM.mute);
+    Assert.Equal(1, PlayerPrefs.GetInt("PrefsKnockHomeEnemy"));
     Assert.NotEqual("", g.gm.GetTimeStamp());
   }
 
   [Fact]
   public void J21_PauseSavesCoins()
   {
-    using var g = new Game().Returning().Start();
-    g.gm.addMyCoin(7);
+    using var g = new Game().Returning(("PrefsEnemyTime", 1)).Start();
+    g.EarnCoins();
     Commands.Run("pause");
     Engine.Reset();
     g.Start();
-    Assert.Equal(7, g.gm.getMyCoin());
+    Assert.Equal(3, g.gm.getMyCoin());
+  }
+
+  [Fact]
+  public void TapOnNothingClickableIsRefused()
+  {
+    using var g = new Game().Returning().Start(4f);
+    Assert.False(Commands.Tap("GameManager/Home/rightUI/Quest/ClearIcon"));
+    Assert.False(Commands.Tap("GameManager/Play/mainUI/Jump"));
+    Assert.False(Commands.Tap("GameManager/NoSuchThing"));
+    Assert.True(g.Logged("nothing to tap at GameManager/Play/mainUI/Jump"));
+    Assert.True(Commands.Run("tap GameManager/Home/rightUI/Book"));
+    Assert.False(Commands.Run("quit"));
   }
 
   [Fact]
