@@ -46,8 +46,7 @@ public class APUnityPluginSetting
 {
   public const string AndroidAppKey = "androidAppKey";
   public const string isClose = "isClose";
-  public readonly Dictionary<string, object> values = new Dictionary<string, object>();
-  public void setParam(string key, object value) { values[key] = value; }
+  public void setParam(string key, object value) { }
 }
 
 public static class APUnityPlugin

@@ -195,7 +195,6 @@ namespace UnityEngine
       get { return m_Enabled; }
       set { if (m_Enabled != value) { m_Enabled = value; Sync(); } }
     }
-    public bool isActiveAndEnabled { get { return live; } }
 
     internal void Sync()
     {
@@ -228,7 +227,6 @@ namespace UnityEngine
       return null;
     }
     public void StopCoroutine(string methodName) { Engine.StopRoutines(this, methodName, false); }
-    public void StopAllCoroutines() { Engine.StopRoutines(this, null, true); }
 
     public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
     public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }

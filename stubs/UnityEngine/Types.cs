@@ -84,8 +84,6 @@ namespace UnityEngine
   public static class Debug
   {
     public static void Log(object message) { Console.WriteLine(message); }
-    public static void LogWarning(object message) { Console.WriteLine(message); }
-    public static void LogError(object message) { Engine.Error(message.ToString()); }
   }
 
   public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
@@ -214,8 +212,7 @@ namespace UnityEngine
   }
   public class ParticleSystem : Component
   {
-    public int emitted;
-    public void Emit(int count) { emitted += count; }
+    public void Emit(int count) { }
   }
 
   public class Texture : Object
