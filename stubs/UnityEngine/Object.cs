@@ -29,16 +29,8 @@ namespace UnityEngine
     public static Object Instantiate(Object original)
     {
       if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-      if (original is GameObject g) return Cloner.Clone(g, null);
-      if (original is Component c)
-      {
-        var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-        Cloner.Clone(c.gameObject, map);
-        return (Object)map[c];
-      }
-      return (Object)original.MemberwiseClone();
+      return original is GameObject g ? Cloner.Clone(g) : (Object)original.MemberwiseClone();
     }
-    public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
     public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 
@@ -174,14 +166,7 @@ namespace UnityEngine
     internal static object Convert(object value, Type type)
     {
       if (value is null || type.IsInstanceOfType(value)) return value;
-      if (value is IConvertible && type.IsPrimitive) return System.Convert.ChangeType(value, type);
-      if (type == typeof(Transform) && value is GameObject g) return g.transform;
-      if (type == typeof(Transform) && value is Component c) return c.transform;
-      if (type == typeof(GameObject) && value is Component k) return k.gameObject;
-      if (type == typeof(string)) return value.ToString();
-      if (type == typeof(Vector2) && value is Vector3 v3) return (Vector2)v3;
-      if (type == typeof(Vector3) && value is Vector2 v2) return (Vector3)v2;
-      return value;
+      return value is IConvertible && type.IsPrimitive ? System.Convert.ChangeType(value, type) : value;
     }
   }
 
@@ -292,9 +277,9 @@ namespace UnityEngine
   // copied hierarchy are pointed at the copy, arrays are copied
   static class Cloner
   {
-    internal static GameObject Clone(GameObject src, Dictionary<object, object> map)
+    internal static GameObject Clone(GameObject src)
     {
-      map = map ?? new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+      var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
       var root = Copy(src, null, map);
       root.name = src.name + "(Clone)";
       root.transform.localPosition = src.transform.position;
