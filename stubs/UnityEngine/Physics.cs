@@ -129,11 +129,13 @@ namespace UnityEngine
     {
       var now = new HashSet<(object, object)>();
       var colliders = Live<Collider2D>();
-      var solids = colliders.FindAll(c => c is BoxCollider2D && !c.isTrigger && !c.attachedRigidbody);
+      var bodies = new Dictionary<Component, Rigidbody2D>();
+      Rigidbody2D BodyOf(Component c) { return bodies.TryGetValue(c, out var b) ? b : bodies[c] = Body(c.transform); }
+      var solids = colliders.FindAll(c => c is BoxCollider2D && !c.isTrigger && !BodyOf(c));
       foreach (var c in Engine.components.ToArray())
       {
         if (!(c is Rigidbody2D body) || !body || !body.gameObject.activeInHierarchy || body.isKinematic) continue;
-        var own = colliders.FindAll(k => !k.isTrigger && k.attachedRigidbody == body);
+        var own = colliders.FindAll(k => !k.isTrigger && BodyOf(k) == body);
         var bottoms = own.ConvertAll(k => k.Center.y - Math.Max(k.Half.y, k.Radius));
         body.velocity += gravity * (body.gravityScale * dt);
         body.transform.position += (Vector3)(body.velocity * dt);
@@ -155,8 +157,8 @@ namespace UnityEngine
           Send((Collider2D)pair.Item1, "OnCollisionEnter2D", new Collision2D((Collider2D)pair.Item2));
           Send((Collider2D)pair.Item2, "OnCollisionEnter2D", new Collision2D((Collider2D)pair.Item1));
         }
-      Triggers(colliders, c => c.attachedRigidbody, c => c.isTrigger, "OnTriggerEnter2D", now);
-      Triggers(Live<Collider>(), c => Body(c.transform), c => c.isTrigger, "OnTriggerEnter", now);
+      Triggers(colliders, BodyOf, c => c.isTrigger, "OnTriggerEnter2D", now);
+      Triggers(Live<Collider>(), BodyOf, c => c.isTrigger, "OnTriggerEnter", now);
       touching = now;
     }
 
