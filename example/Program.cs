@@ -33,9 +33,11 @@ public static class Commands
       case "tap": Tap(arg); break;
       case "touch":
         var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        Touch(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+        if (xy.Length == 2 && Number(xy[0], out float x) && Number(xy[1], out float y)) Touch(x, y); else goto default;
         break;
-      case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+      case "wait":
+        if (Number(arg, out float seconds)) Engine.Run(seconds); else goto default;
+        break;
       case "pause": Engine.SendToAll("OnApplicationPause", true); break;
       case "resume": Engine.SendToAll("OnApplicationPause", false); break;
       case "quit":
@@ -45,6 +47,11 @@ public static class Commands
       default: Console.WriteLine("commands: show [PATH], tap PATH, touch X Y, wait S, pause, resume, quit"); break;
     }
     return true;
+  }
+
+  static bool Number(string text, out float value)
+  {
+    return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
   }
 
   public static GameObject Find(string path)

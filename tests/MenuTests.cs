@@ -115,7 +115,7 @@ public class MenuTests
     Assert.Equal("所持コインが足りません!", g.Label("Dialog/frames/dMessage/txtLabel"));
     Assert.Equal(3800, g.gm.getMyCoin());
     g.Wait(1f);
-    g.Tap("Dialog/closeBtn");
+    g.Tap("Dialog/frames/closeBtn");
     g.Tap(m + "Close");
     g.Tap("SubUI/Screens/Makeover/anchorR/Back");
     Assert.Equal(800f, g.Go("Home/homeObj").transform.localPosition.y);
@@ -168,15 +168,15 @@ public class MenuTests
     Assert.True(g.Active("Dialog/frames/dCredit"));
     Assert.False(g.Active("Dialog/frames/dSetting"));
     g.Wait(1f);
-    g.Tap("Dialog/closeBtn");
+    g.Tap("Dialog/frames/closeBtn");
     Assert.False(g.Active("Dialog/frames"));
     g.Tap("Home/rightUI/Setting");
     g.Wait(1f);
     g.Tap(d + "State");
-    Assert.False(g.Active("Dialog/closeBtn"));
+    Assert.False(g.Active("Dialog/frames/closeBtn"));
     g.Wait(1f);
     g.Tap("Dialog/frames/dState/Close");
-    Assert.True(g.Active("Dialog/closeBtn"));
+    Assert.True(g.Go("Dialog/frames/closeBtn").activeSelf);
   }
 
   [Fact]
@@ -184,7 +184,7 @@ public class MenuTests
   {
     using var g = new Game().Returning().Start(4f);
     g.Tap("Home/rightUI/ScreenShot");
-    Assert.False(g.Active("Home/main"));
+    Assert.True(g.Logged("HideObject"));
     g.Wait(0.1f);
     Assert.True(g.Active("Dialog/frames/dScreenShot"));
     Assert.NotNull(g.Go("Dialog/frames/dScreenShot/texture").GetComponent<UITexture>().mainTexture);
@@ -197,7 +197,7 @@ public class MenuTests
     g.Wait(2f);
     g.Tap("Dialog/frames/dScreenShot/Twitter");
     Assert.True(g.Logged("[SocialConnector] Twitter post"));
-    g.Tap("Dialog/frames/dScreenShot/Close");
+    g.Tap("Dialog/frames/closeBtn");
     Assert.True(g.Active("Home/main"));
     Assert.False(g.Active("Dialog/frames"));
     g.Tap("Home/rightUI/Setting");

@@ -61,11 +61,12 @@ public class RunnerTests
     var enemy = g.PutOnPlayer("StandEnemy");
     g.Wait(0.1f);
     Assert.False(enemy.activeSelf);
-    Assert.True(g.Below<UISprite>("Play/Course/Objects").Any(s => s.spriteName == "effect"));
+    Assert.Contains(g.Below<UISprite>("Play/Course/Objects"), s => s.spriteName == "effect");
     Assert.Equal(coins + g.gm.Play.knockCoin, g.gm.Play.cCount);
     Assert.True(g.Player.GetComponent<Rigidbody2D>().velocity.y > 0f);
     Assert.Equal(knocks + 1, Game.Field<int>(g.gm, "kEnemyPlay"));
     g.Wait(1f);
+    for (int i = 0; i < 3; i++) { g.PutOnPlayer("FeverItem"); g.Wait(0.3f); }
     g.Go("Play/Course/Damage").transform.position = g.Player.position;
     g.Wait(0.1f);
     Assert.Contains(g.SE.oneShots, c => c.name == "damageSE");
@@ -74,6 +75,8 @@ public class RunnerTests
     Assert.Contains(g.SE.oneShots, c => c.name == "gameOverSE");
     Assert.True(g.RunUntil(() => g.Active("Result/ui"), 10f, false));
     Assert.False(g.Active("Result/expBnousC"));
+    Assert.Equal(1f, Time.timeScale);
+    Assert.False(g.Go("Play/dim").activeSelf);
   }
 
   [Fact]
@@ -81,6 +84,7 @@ public class RunnerTests
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun();
+    Assert.True(g.RunUntil(() => g.Below<FloorEdit>("Play/Course").Any(f => f.transform.localPosition.x > 3200f), 20f));
     g.Tap("Play/mainUI/Pause");
     Assert.Equal(0f, Time.timeScale);
     Assert.False(g.BGM.isPlaying);
@@ -89,7 +93,7 @@ public class RunnerTests
     Assert.Equal(x, g.Go("Play/Course").transform.position.x);
     g.Tap("Play/pFrame/Resume");
     Assert.True(g.BGM.isPlaying);
-    g.Wait(0.5f);
+    g.RunUntil(() => false, 0.5f);
     Assert.True(g.Go("Play/Course").transform.position.x < x);
     g.Tap("Play/mainUI/Pause");
     g.Tap("Play/pFrame/BackHome");
@@ -98,6 +102,10 @@ public class RunnerTests
     Assert.False(g.Active("Play"));
     Assert.True(g.Active("Home"));
     Assert.Equal("home", g.BGM.clip.name);
+    // the next run starts on the course laid from its start
+    g.StartRun("Normal");
+    Assert.True(g.Player.position.y > -160f);
+    Assert.True(g.RunUntil(() => g.Active("Result/ui"), 60f));
   }
 
   // a run in the given mode that ends in the first pit, up to the result
@@ -159,7 +167,7 @@ public class RunnerTests
     Assert.True(g.Active("Dialog/frames/dLevelUP"));
     Assert.Equal("chara02", g.Sprite("Dialog/frames/dLevelUP/Chara"));
     Assert.Equal("chara02", g.Sprite("Home/Chara/chara"));
-    g.Tap("Dialog/closeBtn");
+    g.Tap("Dialog/frames/closeBtn");
     g.Wait(1.5f);
     Assert.True(g.Logged("LoadScenario : Scenario2"));
     g.Talks(3);

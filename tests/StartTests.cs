@@ -74,6 +74,9 @@ public class StartTests
     Assert.False(Commands.Tap("GameManager/Home/rightUI/Quest/ClearIcon"));
     Assert.False(Commands.Tap("GameManager/Play/mainUI/Jump"));
     Assert.False(Commands.Tap("GameManager/NoSuchThing"));
+    Assert.False(Commands.Tap("GameManager/Dialog/frames/closeBtn"));
+    Assert.True(Commands.Run("touch -30"));
+    Assert.True(Commands.Run("wait x"));
     Assert.True(g.Logged("nothing to tap at GameManager/Play/mainUI/Jump"));
     Assert.True(Commands.Run("tap GameManager/Home/rightUI/Book"));
     Assert.False(Commands.Run("quit"));

@@ -23,6 +23,7 @@ public class ScreenShot : MonoBehaviour
     Texture2D tex = new Texture2D(Screen.width, Screen.height);
     tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
     tex.Apply();
+    GameManager.Instance.Home.ShowObject(); //撮るために隠したホームを戻す
     Directory.CreateDirectory(Application.persistentDataPath);
     File.WriteAllBytes(FilePath, tex.EncodeToPNG());
 

@@ -32,10 +32,23 @@ public class MoveObjects : BgMove {
 		goal.localPositionX(goalX[SingletonMonoBehaviourFast<GameManager>.Instance.gameMode]);
 
 		fever = false;
+		LayFloors(true);
+	}
+
+	//プレイ画面が開いたときプレイヤーが床の上に立つよう、床をコースの初めの並びに戻しておく
+	private void Awake () {
+		LayFloors(false);
+	}
+
+	private void OnDisable () {
+		LayFloors(false);
+	}
+
+	private void LayFloors (bool withObjects) {
 		first = 0;
 		nextX = 0f;
 		for(int i = 0; i < floors.Length; i++){
-			Lay(floors[i], 8, i > 0);
+			Lay(floors[i], 8, withObjects && i > 0);
 		}
 	}
 

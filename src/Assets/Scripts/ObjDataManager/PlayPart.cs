@@ -182,6 +182,7 @@ public class PlayPart : MonoBehaviour {
 		fever.spriteName = "count_fever" + 0;
 		gameClear.gameObject.SetActive(false);
 		gameOver.gameObject.SetActive(false);
+		FeverEnd();
 		SingletonMonoBehaviourFast<GameManager>.Instance.ShowResult(clearFlag);
 	}
 
