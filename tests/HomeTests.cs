@@ -28,6 +28,12 @@ public class HomeTests
     g.Wait(1f);
     Assert.False(coins[0].activeSelf);
     Assert.Equal("11", g.Label("Home/leftUI/CoinCount/myCoin"));
+    // a full pool gives the tutorial's tagged child from its idle ones
+    var pool = Game.Field<EnemyPool>(g.gm.Home, "enPool");
+    pool.maxCount = kids.Count;
+    pool.GetInstance(1, "tEnemy", 0f, 0f);
+    Assert.True(kids[0].gameObject.activeSelf);
+    Assert.Equal("tEnemy", kids[0].tag);
     Commands.Run("pause");
     Assert.Equal(1, PlayerPrefs.GetInt("PrefsKnockHomeEnemy"));
     Assert.Equal(11, PlayerPrefs.GetInt("PrefsCoin"));

@@ -1468,9 +1468,9 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager> {
   /// </summary>
   public void OnRanking() {
     if (Kayac.Lobi.SDK.LobiCoreBridge.IsReady()) {
+      Kayac.Lobi.SDK.LobiRankingAPIBridge.SendRanking(this.name, "SendRankingCallback","homeknock", kEnemyHome) ;
+      Kayac.Lobi.SDK.LobiRankingBridge.PresentRanking () ;
     }
-    Kayac.Lobi.SDK.LobiRankingAPIBridge.SendRanking(this.name, "SendRankingCallback","homeknock", kEnemyHome) ;
-    Kayac.Lobi.SDK.LobiRankingBridge.PresentRanking () ;
 
   }
   private void SendRankingCallback(string message) {

@@ -5,6 +5,8 @@ using System.IO;
 /// 画面を撮ってダイアログに表示、SNSへ投稿
 public class ScreenShot : MonoBehaviour
 {
+  private Texture2D shotTexture;
+
   private string FilePath
   {
     get { return Application.persistentDataPath + "/screenshot.png"; }
@@ -27,6 +29,8 @@ public class ScreenShot : MonoBehaviour
     Directory.CreateDirectory(Application.persistentDataPath);
     File.WriteAllBytes(FilePath, tex.EncodeToPNG());
 
+    Destroy(shotTexture); //前に撮った画像を捨てる
+    shotTexture = tex;
     texture.mainTexture = tex;
     GameManager.Instance.dialog.ShowDialog();
   }

@@ -54,6 +54,12 @@ public class EnemyPool : MonoBehaviour {
 	
 	public void GetInstance(int type,string tag,float x,float yz) {
 		pooledObjectList.RemoveAll(obj => obj == null);
+		TapEnemy unused = pooledObjectList.Find(obj => !obj.gameObject.activeSelf);
+		if(unused != null){
+			unused.tag = tag;
+			GetInstance(type, x, yz);
+			return;
+		}
 		if(pooledObjectList.Count < maxCount) {
 			GameObject go = Instantiate(prefab) as GameObject;
 			TapEnemy teTemp = go.GetComponent<TapEnemy>();

@@ -6,7 +6,12 @@ public class Item : MonoBehaviour {
 	[SerializeField] private string itemName;
 	[SerializeField] private string effectName;
 	
+	void OnEnable(){
+		GetComponent<Collider2D>().enabled = true;
+	}
+	
 	protected void getItem(){
+		GetComponent<Collider2D>().enabled = false;
 		mySprite.spriteName = effectName;
 		mySprite.MakePixelPerfect();
 		
