@@ -5,7 +5,7 @@ using Xunit;
 public class HomeTests
 {
   [Fact]
-  public void J4_ChildrenComeAndDropCoinsThatFlyToTheCounter()
+  public void ChildrenComeAndDropCoinsThatFlyToTheCounter()
   {
     using var g = new Game().Returning(("PrefsEnemyTime", 1), ("PrefsCoin", 10)).Start();
     g.Wait(5f);
@@ -40,7 +40,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J5_CutBackAndStopwatch()
+  public void CutBackAndStopwatch()
   {
     using var g = new Game().Returning(("PrefsEnemyTime", 1), ("PrefsItemCount0", 2)).Start();
     g.Wait(5f);
@@ -66,7 +66,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J5_NoStopwatchSaysSo()
+  public void NoStopwatchSaysSo()
   {
     using var g = new Game().Returning().Start(4f);
     g.Tap("Home/leftUI/Watch");
@@ -75,7 +75,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J6_LivesAreSpentAndComeBack()
+  public void LivesAreSpentAndComeBack()
   {
     using var g = new Game().Returning(("PrefsLifeCount", 4), ("PrefsLifeTime", 3)).Start(4f);
     Assert.Equal("life_off", g.Sprite("Home/leftUI/Lifes/4"));
@@ -90,7 +90,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J6_NoLifeRefusesTheStartAndTheLifeItemRefillsUpToFive()
+  public void NoLifeRefusesTheStartAndTheLifeItemRefillsUpToFive()
   {
     using var g = new Game().Returning(("PrefsLifeCount", 0), ("PrefsItemCount1", 2)).Start(4f);
     g.Tap("Home/startBtn");
@@ -113,7 +113,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J6_LivesRecoveredWhileAway()
+  public void LivesRecoveredWhileAway()
   {
     string away = System.DateTime.Now.AddSeconds(-1000).ToString();
     using var g = new Game().Returning(("PrefsLifeCount", 2), ("PrefsLifeTime", 100), ("PrefsTimeStamp", away)).Start();
@@ -122,7 +122,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J7_DailyBonusOncePerDay()
+  public void DailyBonusOncePerDay()
   {
     using var g = new Game().Saves(("PrefsTutorial", 1), ("PrefsLevel", 1)).Start(4f);
     Assert.True(g.Active("Dialog/frames/dDaily"));
@@ -136,7 +136,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J20_BannersFollowTheScreens()
+  public void BannersFollowTheScreens()
   {
     using var g = new Game().Returning().Start(4f);
     var ads = g.gm.adfuri;
@@ -149,7 +149,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J20_InterstitialIsDrawnOnTheSubScreens()
+  public void InterstitialIsDrawnOnTheSubScreens()
   {
     using var g = new Game().Returning();
     Random.InitState(7);
@@ -162,7 +162,7 @@ public class HomeTests
   }
 
   [Fact]
-  public void J20_AdDeleteItemShowsNoAd()
+  public void AdDeleteItemShowsNoAd()
   {
     using var g = new Game().Returning();
     new AppCCloud().Purchase.SetItemCount("delete_ad", 1);

@@ -11,7 +11,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J12_QuestsShowTargetsPayRewardsAndMoveOn()
+  public void QuestsShowTargetsPayRewardsAndMoveOn()
   {
     using var g = new Game().Returning(("PrefsLoginCount", 2), ("PrefsQuestAchive0", 1), ("PrefsKnockHomeEnemy", 100), ("PrefsQuestAchive17", 3), ("PrefsCoin", 10)).Start(4f);
     Assert.True(g.Active("Home/rightUI/Quest/ClearIcon"));
@@ -47,7 +47,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J13_ShopCountsPaidItemsStoreAndWalls()
+  public void ShopCountsPaidItemsStoreAndWalls()
   {
     using var g = new Game().Returning(("PrefsItemCount0", 3), ("PrefsItemCount1", 2));
     var store = new AppCCloud().Purchase;
@@ -77,7 +77,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J14_MakeoverBuysAndSelectsDecorations()
+  public void MakeoverBuysAndSelectsDecorations()
   {
     using var g = new Game().Returning(("PrefsCoin", 5000), ("PrefsMyDeco1_1", 1)).Start(4f);
     g.Tap("Home/leftBtn");
@@ -124,7 +124,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J15_BookOpensCostumesUpToTheLevel()
+  public void BookOpensCostumesUpToTheLevel()
   {
     using var g = new Game().Returning(("PrefsLevel", 3), ("PrefsPlayCount2", 4), ("PrefsGoalCount2", 1)).Start(4f);
     Open(g, "Book");
@@ -146,7 +146,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J17_SettingsSwitchSoundAndOpenDialogs()
+  public void SettingsSwitchSoundAndOpenDialogs()
   {
     using var g = new Game().Returning().Start(4f);
     g.Tap("Home/rightUI/Setting");
@@ -180,7 +180,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J18_ScreenshotDialogAndPosts()
+  public void ScreenshotDialogAndPosts()
   {
     using var g = new Game().Returning().Start(4f);
     g.Tap("Home/rightUI/ScreenShot");
@@ -206,7 +206,7 @@ public class MenuTests
   }
 
   [Fact]
-  public void J19_RankingSendsTheHomeScoreAndShowsTheView()
+  public void RankingSendsTheHomeScoreAndShowsTheView()
   {
     using var g = new Game().Returning(("PrefsKnockHomeEnemy", 42)).Start(4f);
     g.Tap("Home/rightUI/Ranking");

@@ -5,7 +5,7 @@ using Xunit;
 public class RunnerTests
 {
   [Fact]
-  public void J8_TheRunGoesToTheGoal()
+  public void TheRunGoesToTheGoal()
   {
     using var g = new Game().Returning(("PrefsLoginCount", 3)).Start(4f);
     g.StartRun("Easy");
@@ -23,7 +23,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J8_JumpAndDoubleJump()
+  public void JumpAndDoubleJump()
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun();
@@ -38,7 +38,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J8_ThreeFeverItemsMakeFeverUntilTheLine()
+  public void ThreeFeverItemsMakeFeverUntilTheLine()
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun();
@@ -53,7 +53,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J8_StompThenDamageThenThePit()
+  public void StompThenDamageThenThePit()
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun();
@@ -80,7 +80,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J9_PauseResumeAndBackHome()
+  public void PauseResumeAndBackHome()
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun();
@@ -117,7 +117,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J10_ResultCountsBonusesAndAddsThemOnClose()
+  public void ResultCountsBonusesAndAddsThemOnClose()
   {
     using var g = new Game().Returning(("PrefsCoin", 50), ("PrefsGameOver", 2), ("PrefsUseDeco3", 1), ("PrefsUseDeco8", 1), ("PrefsUseDeco11", 1)).Start(4f);
     RunToResult(g, "Normal");
@@ -141,7 +141,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J10_ClearBonusForTheMode()
+  public void ClearBonusForTheMode()
   {
     using var g = new Game().Returning().Start(4f);
     g.StartRun("Hard");
@@ -154,7 +154,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J11_LevelUpChangesCostumeOpensTheChapterAndAsksForAReview()
+  public void LevelUpChangesCostumeOpensTheChapterAndAsksForAReview()
   {
     using var g = new Game().Returning(("PrefsExp", 99), ("PrefsUseDeco3", 1)).Start(4f);
     RunToResult(g);
@@ -183,7 +183,7 @@ public class RunnerTests
   }
 
   [Fact]
-  public void J11_LevelTenEndsTheStory()
+  public void LevelTenEndsTheStory()
   {
     using var g = new Game().Returning(("PrefsLevel", 10), ("PrefsExp", 1199), ("PrefsUseDeco3", 1), ("PrefsReview", 1)).Start(4f);
     RunToResult(g);

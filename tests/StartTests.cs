@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
   [Fact]
-  public void J1_ReturningPlayerLaunchesToHome()
+  public void ReturningPlayerLaunchesToHome()
   {
     using var g = new Game().Returning(("PrefsCoin", 120));
     g.Start(1f);
@@ -25,7 +25,7 @@ public class StartTests
   }
 
   [Fact]
-  public void J1_FirstRunShowsTheOpening()
+  public void FirstRunShowsTheOpening()
   {
     using var g = new Game().Start();
     Assert.True(g.gm.tutorialFlag);
@@ -35,7 +35,7 @@ public class StartTests
   }
 
   [Fact]
-  public void J21_SavedOnQuitAndRestored()
+  public void SavedOnQuitAndRestored()
   {
     using var g = new Game().Returning(("PrefsEnemyTime", 1), ("PrefsLevel", 3), ("PrefsUseDeco3", 1), ("PrefsMyDeco3_1", 1)).Start();
     g.EarnCoins();
@@ -57,7 +57,7 @@ public class StartTests
   }
 
   [Fact]
-  public void J21_PauseSavesCoins()
+  public void PauseSavesCoins()
   {
     using var g = new Game().Returning(("PrefsEnemyTime", 1)).Start();
     g.EarnCoins();
@@ -83,7 +83,7 @@ public class StartTests
   }
 
   [Fact]
-  public void J22_SubScreensOpenSwitchAndGoBack()
+  public void SubScreensOpenSwitchAndGoBack()
   {
     using var g = new Game().Returning().Start();
     var ads = g.gm.adfuri;

@@ -14,7 +14,7 @@ public class StoryTests
   }
 
   [Fact]
-  public void J2_OpeningPagesThenChapterOneTalks()
+  public void OpeningPagesThenChapterOneTalks()
   {
     using var g = new Game().Start();
     Assert.Equal("op_1", g.Sprite("Scenario/OpEd/picture"));
@@ -40,7 +40,7 @@ public class StoryTests
   }
 
   [Fact]
-  public void J3_TutorialStepByStepEndsSaved()
+  public void TutorialStepByStepEndsSaved()
   {
     using var g = new Game().Start();
     OpeningAndChapterOne(g);
@@ -85,7 +85,7 @@ public class StoryTests
   }
 
   [Fact]
-  public void J16_UnlockedChaptersReplayLockedOnesDoNot()
+  public void UnlockedChaptersReplayLockedOnesDoNot()
   {
     using var g = new Game().Returning(("PrefsLevel", 2)).Start(4f);
     g.Tap("Home/rightUI/Story");
