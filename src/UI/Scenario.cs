@@ -384,34 +384,28 @@ public class Scenario : MonoBehaviour {
 	
 	//TEXTファイルから文字列取得
 	void LoadOpEd(string fileName){
-		TextAsset csv = Instantiate(Resources.Load("OpEd/" + fileName)) as TextAsset;
-		
-		string jsonText = csv.text;
+		TextAsset json = Instantiate(Resources.Load("OpEd/" + fileName)) as TextAsset;
 		
 		opedData = new List<OpEdData>();
-		opedData.AddRange(JsonMapper.ToObject<OpEdData[]>(jsonText));
+		opedData.AddRange(JsonMapper.ToObject<OpEdData[]>(json.text));
 	}
 	
 	void LoadTutorial(){
 		
-		TextAsset csv = Instantiate(Resources.Load("Tutorial")) as TextAsset;
-		
-		string jsonText = csv.text;
+		TextAsset json = Instantiate(Resources.Load("Tutorial")) as TextAsset;
 		
 		tutorialData = new List<TutorialData>();
-		tutorialData.AddRange(JsonMapper.ToObject<TutorialData[]>(jsonText));
+		tutorialData.AddRange(JsonMapper.ToObject<TutorialData[]>(json.text));
 	}
 	
 	void LoadScenario(int number){
-		string num = "Scenario" + number.ToString();
+		string fileName = "Scenario" + number.ToString();
 			
-		TextAsset csv = Instantiate(Resources.Load("Scenerios/" + num)) as TextAsset;
-		
-		string jsonText = csv.text;
+		TextAsset json = Instantiate(Resources.Load("Scenerios/" + fileName)) as TextAsset;
 		
 		scenarioData = new List<ScenarioData>();
-		scenarioData.AddRange(JsonMapper.ToObject<ScenarioData[]>(jsonText));
+		scenarioData.AddRange(JsonMapper.ToObject<ScenarioData[]>(json.text));
 	
-		Debug.Log("LoadScenario : " + num);
+		Debug.Log("LoadScenario : " + fileName);
 	}
 }

@@ -28,12 +28,12 @@ public class EnemyPool : MonoBehaviour {
 
 	public void GetInstance(int type,float x,float yz) {
 		pooledObjectList.RemoveAll(obj => obj == null);
-		foreach(TapEnemy rockObj in pooledObjectList){
-			if(rockObj.gameObject.activeSelf == false) {
-				if(rockObj.type != type){
-					rockObj.ChangeType( type, centers[type],sp1[type],sp2[type],sp3[type],rate[type]);
+		foreach(TapEnemy enemy in pooledObjectList){
+			if(enemy.gameObject.activeSelf == false) {
+				if(enemy.type != type){
+					enemy.ChangeType( type, centers[type],sp1[type],sp2[type],sp3[type],rate[type]);
 				}
-				GameObject go = rockObj.gameObject;
+				GameObject go = enemy.gameObject;
 				go.transform.positionXYZ( x, yz, yz);
 				go.SetActive(true);
 				return;

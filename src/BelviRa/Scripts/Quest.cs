@@ -82,15 +82,15 @@ public class Quest : MonoBehaviour {
 	}
 	
 	private void ChangeQuestButton(int number){
-		int rewardCount = SingletonMonoBehaviourFast<GameManager>.Instance.getQuestAchive(number);
-		if(rewardCount >= SingletonMonoBehaviourFast<GameManager>.Instance.questCount[number].Length){
+		int achive = SingletonMonoBehaviourFast<GameManager>.Instance.getQuestAchive(number);
+		if(achive >= SingletonMonoBehaviourFast<GameManager>.Instance.questCount[number].Length){
 			questLabel[number].transform.parent.FindChild("Acquired").gameObject.SetActive(true);
 		}else{
-			questLabel[number].text = string.Format(questText[number], SingletonMonoBehaviourFast<GameManager>.Instance.questCount[number][rewardCount] );
-			feeLabel[number].text = string.Format("+{0}", this.rewardCount[number][rewardCount]);
+			questLabel[number].text = string.Format(questText[number], SingletonMonoBehaviourFast<GameManager>.Instance.questCount[number][achive] );
+			feeLabel[number].text = string.Format("+{0}", rewardCount[number][achive]);
 			int rewardType = this.rewardType[number];
 			if(rewardType == 3){
-				switch(irregular[rewardCount]){
+				switch(irregular[achive]){
 				case 0:
 					rewardIcon1.spriteName = "coin";
 					rewardIcon1.transform.setScaleXY( 0.75f );
