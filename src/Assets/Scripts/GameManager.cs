@@ -844,9 +844,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager> {
   }
 
   public int getDropCoins() {
-    int num = Mathf.CeilToInt ((3 + decoParams [2] + decoParams [9]) * (items[2] > 0 ? 1.5f : 1f));
-
-    return num;
+    return Mathf.CeilToInt ((3 + decoParams [2] + decoParams [9]) * (items[2] > 0 ? 1.5f : 1f));
   }
 
   public int getEnemyTime() {
@@ -854,9 +852,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager> {
   }
 
   public int getLifeNeedTime() {
-    int nTime = Mathf.CeilToInt((600 - decoParams [7] * 60) * (items[3] > 0 ? 0.5f : 1f));
-
-    return nTime;
+    return Mathf.CeilToInt((600 - decoParams [7] * 60) * (items[3] > 0 ? 0.5f : 1f));
   }
 
   public int getLifeMaxNeedTime() {
@@ -1156,12 +1152,12 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager> {
       myDecos [type] = mDecos;
     }
 
-    for (int i = 0; i < 6; ++i) {
+    for (int i = 0; i < items.Length; ++i) {
       items [i] = PlayerPrefs.GetInt ("PrefsItemCount" + i, 0);
     }
 
 
-    for (int i = 0; i < 18; ++i) {
+    for (int i = 0; i < questAchive.Length; ++i) {
       questAchive [i] = PlayerPrefs.GetInt ("PrefsQuestAchive" + i, 0);
     }
 

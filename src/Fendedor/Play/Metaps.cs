@@ -35,7 +35,7 @@ public class Metaps : MonoBehaviour {
 	//獲得したポイントを返して加算
 	public void MetapsRetrivePoints(int points, MetapsPluginAndroid.Offer offer)
 	{
-		SingletonMonoBehaviourFast<GameManager>.Instance.addItem(0, (int)points);
+		SingletonMonoBehaviourFast<GameManager>.Instance.addItem(0, points);
 	}
 	
 	//メタップスの結果を通知するリスナーを解除

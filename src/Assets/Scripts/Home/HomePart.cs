@@ -380,7 +380,7 @@ public class HomePart : MonoBehaviour {
 		//バーの表示合わせ
 		numer.setNumber(GameManager.Instance.getMyExp());
 		denom.setNumber(GameManager.Instance.getNeedExp());
-		expBar.fillAmount = (float)GameManager.Instance.getMyExp() / (float)GameManager.Instance.getNeedExp();
+		expBar.fillAmount = (float)GameManager.Instance.getMyExp() / GameManager.Instance.getNeedExp();
 		tempExp = GameManager.Instance.getMyExp();
 		//Lvで分岐
 		level.spriteName = "lv" + Mathf.Min(GameManager.Instance.getLevel(),10);
@@ -449,7 +449,7 @@ public class HomePart : MonoBehaviour {
 	//ここでバーを動かす
 	private void UpdateHandler (int value) {
 		numer.setNumber(value);
-		expBar.fillAmount = (float)value / (float)GameManager.Instance.getNeedExp();
+		expBar.fillAmount = (float)value / GameManager.Instance.getNeedExp();
 	}
 	
 	//プログレスバーのアニメーションが終わったとき
